@@ -125,10 +125,10 @@ public class GameManager : MonoBehaviour
         {
             for (int i = 0; i < lastPresses.Count - 1; i++)
             {
-                lastPresses[i + 1] = lastPresses[i];
+                lastPresses[i] = lastPresses[i + 1];
             }
 
-            lastPresses[0] = press;
+            lastPresses[lastPresses.Count - 1] = press;
 
             Debug.Log("Evaluate Presses");
             EvaluatePresses();

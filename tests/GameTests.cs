@@ -88,6 +88,13 @@ public class GameTests
     }
 
     [Fact]
+    public void APressAfterFiveUnmatchedOnesEvaluatesTheLastFive()
+    {
+        Start("p-.-.-.....");
+        Assert.Equal("5", Game.bufferScreen.text);
+    }
+
+    [Fact]
     public void EscapeEndsTheStart()
     {
         StringReader input = new StringReader("pq\n.\n");
